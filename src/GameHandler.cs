@@ -170,8 +170,6 @@ public class GameHandler : MonoBehaviour {
 		}
 
 		shotsLeftLabel.text += " ]";
-		//enemies
-		enemiesLeft = GameObject.FindGameObjectsWithTag ("Enemy").Length ;
 		//spawning
 		spawnTime-= Time.deltaTime;
 		//wave completed
@@ -197,6 +195,8 @@ public class GameHandler : MonoBehaviour {
 				Instantiate(currEnemy, new Vector3(Random.Range(-50,-100),Random.Range(-50,50),Random.Range(-50.0f,50.0f)),Quaternion.identity);
 			}
 		}
+		//enemies
+		enemiesLeft = GameObject.FindGameObjectsWithTag ("Enemy").Length ;
 		//transition into new wave & camera idle view
 		if (enememiesInWave <= 0 && enemiesLeft <= 0) {
 			currentCamPos = camPosIdle;
