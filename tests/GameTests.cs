@@ -77,21 +77,21 @@ public class GameTests {
 	}
 
 	/// <summary>
-	/// After the banner, taps each enemy that is on screen, below the restart button, until the wave is
-	/// cleared.
+	/// Once the camera is back at the action view, shoots each enemy as it spawns until the wave is
+	/// cleared; gives the wave, name and spawn x of each.
 	/// </summary>
-	static List<GameObject> ClearWave (GameHandler game) {
-		var killed = new List<GameObject> ();
-		Program.Wait (7);
+	static List<(int wave, string name, float x)> ClearWave (GameHandler game) {
+		var spawned = new List<(int, string, float)> ();
+		Program.Wait (game.waveCompleted.activeSelf ? 7 : 0);
 		for (int wave = game.GetWave (); game.GetWave () == wave;) {
-			var enemy = GameObject.FindGameObjectsWithTag ("Enemy").FirstOrDefault (e => Program.TapPoint (e)?.y > 40);
-			Program.Run (enemy == null ? null : Program.TapPoint (enemy));
-			if (enemy != null && !Engine.Scene.Contains (enemy)) {
-				killed.Add (enemy);
+			var enemy = GameObject.FindGameObjectsWithTag ("Enemy").FirstOrDefault ();
+			if (enemy != null) {
+				spawned.Add ((wave, enemy.name, enemy.transform.position.x));
 			}
+			Program.Run (enemy == null ? null : Program.TapPoint (Place (enemy, 0)));
 		}
 		Program.Run (null);
-		return killed;
+		return spawned;
 	}
 
 	[Fact]
@@ -144,38 +144,25 @@ public class GameTests {
 	[Fact]
 	public void WavesGrowAndBringEnemy2FromWave3AndEnemy3FromWave9 () {
 		var game = Play ();
-		var killed = new List<GameObject> ();
+		var spawned = new List<(int wave, string name, float x)> ();
 		for (int wave = 1; wave <= 10; wave++) {
-			var enemies = ClearWave (game);
-			var kinds = enemies.Select (e => e.name).Distinct ().ToList ();
-			killed.AddRange (enemies);
-			if (wave < 3) {
-				Assert.Equal (new[] { "enemy1" }, kinds);
-			}
-			if (wave < 9) {
-				Assert.DoesNotContain ("enemy3", kinds);
-			}
-			Assert.Equal (wave + 1, game.GetWave ());
+			spawned.AddRange (ClearWave (game));
 			Assert.EndsWith ($"L E F T: {4 + wave} / {Bar (4 + wave + (wave + 1) / 5 + 3)} / [ 100% ]", Hud (game));
-			if (wave == 8) {
-				Assert.Contains (killed, e => e.name == "enemy2");
-			}
 		}
-		Assert.Contains (killed, e => e.name == "enemy3");
-		Assert.All (killed, e => Assert.InRange (Math.Abs (e.transform.position.x), 50, 100));
-		Assert.Contains (killed, e => e.transform.position.x < 0);
-		Assert.Contains (killed, e => e.transform.position.x > 0);
+		Assert.Equal (11, game.GetWave ());
+		Assert.All (spawned, e => Assert.True (e.name == "enemy1" || e.wave >= 3 && (e.name == "enemy2" || e.wave >= 9)));
+		Assert.Contains (spawned, e => e.name == "enemy2" && e.wave < 9);
+		Assert.Contains (spawned, e => e.name == "enemy3");
+		Assert.All (spawned, e => Assert.InRange (Math.Abs (e.x), 50, 100));
+		Assert.Contains (spawned, e => e.x < 0);
+		Assert.Contains (spawned, e => e.x > 0);
 	}
 
 	[Fact]
 	public void ClearedWaveShowsTheBannerFiveSecondsAtTheIdleViewAndReloads () {
 		var game = Play ();
-		while (game.GetWave () == 1) {
-			var enemy = GameObject.FindGameObjectsWithTag ("Enemy").FirstOrDefault ();
-			Program.Run (enemy == null ? null : Program.TapPoint (Place (enemy, 0)));
-		}
+		ClearWave (game);
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("Enemy"));
-		Program.Run (null);
 		Assert.EndsWith ("Heyzap interstitial shown\n", output.ToString ());
 		Assert.Equal ("W A V E : 2 / S C O R E: 75 / E N E M I E S  L E F T: 5 / [ |||||||| ] / [ 100% ]", Hud (game));
 		Program.Wait (4.7f);

@@ -75,11 +75,7 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 
-		public Vector3 (float x, float y, float z) {
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
+		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return a + b * -1; }
@@ -95,12 +91,7 @@ namespace UnityEngine {
 	public struct Quaternion {
 		float x, y, z, w;
 
-		Quaternion (float x, float y, float z, float w) {
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity = new Quaternion (0, 0, 0, 1);
 		internal Quaternion inverse { get { return new Quaternion (-x, -y, -z, w); } }
@@ -144,12 +135,7 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 
-		public Rect (float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	public struct Ray {
@@ -265,15 +251,15 @@ namespace UnityEngine {
 			get { return Engine.Scene.Where (g => g.activeSelf).Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c != null); }
 		}
 
+		static float aspect { get { return (float)Screen.width / Screen.height; } }
+
 		public Ray ScreenPointToRay (Vector3 p) {
-			float aspect = (float)Screen.width / Screen.height;
 			var d = new Vector3 ((2 * p.x / Screen.width - 1) * tanHalfView * aspect, (2 * p.y / Screen.height - 1) * tanHalfView, 1);
 			return new Ray (transform.position, transform.rotation * d);
 		}
 
 		/// <summary>Pixels from the bottom-left; z is the distance ahead of the camera.</summary>
 		public Vector3 WorldToScreenPoint (Vector3 p) {
-			float aspect = (float)Screen.width / Screen.height;
 			var l = transform.rotation.inverse * (p - transform.position);
 			return new Vector3 ((l.x / l.z / (tanHalfView * aspect) + 1) * Screen.width / 2, (l.y / l.z / tanHalfView + 1) * Screen.height / 2, l.z);
 		}
