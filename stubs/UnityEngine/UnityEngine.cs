@@ -93,7 +93,7 @@ namespace UnityEngine {
 
 		Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Quaternion identity = new Quaternion (0, 0, 0, 1);
+		public static readonly Quaternion identity = new Quaternion (0, 0, 0, 1);
 		internal Quaternion inverse { get { return new Quaternion (-x, -y, -z, w); } }
 
 		static Quaternion Turn (float degrees, float ax, float ay, float az) {
