@@ -270,10 +270,10 @@ namespace UnityEngine {
 		public static bool Raycast (Ray ray, out RaycastHit hit) {
 			hit = new RaycastHit ();
 			float nearest = float.MaxValue;
-			foreach (var g in Engine.Scene.Where (g => g.activeSelf && g.GetComponent<Collider> () != null)) {
-				var s = g.transform.localScale;
+			foreach (var c in Engine.Scene.Where (g => g.activeSelf).Select (g => g.GetComponent<Collider> ()).Where (c => c != null)) {
+				var s = c.transform.localScale;
 				float r = Math.Max (s.x, Math.Max (s.y, s.z)) / 2;
-				var toCentre = g.transform.position - ray.origin;
+				var toCentre = c.transform.position - ray.origin;
 				float along = Vector3.Dot (toCentre, ray.direction);
 				float h = r * r - Vector3.Dot (toCentre, toCentre) + along * along;
 				if (h < 0) {
@@ -286,7 +286,7 @@ namespace UnityEngine {
 				if (t >= 0 && t < nearest) {
 					nearest = t;
 					hit.point = ray.origin + ray.direction * t;
-					hit.collider = g.GetComponent<Collider> ();
+					hit.collider = c;
 				}
 			}
 			return hit.collider != null;
