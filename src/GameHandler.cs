@@ -119,17 +119,17 @@ public class GameHandler : MonoBehaviour {
 		Camera.main.transform.rotation = Quaternion.Euler(Vector3.Lerp(Camera.main.transform.rotation.eulerAngles, currentCamRot, Time.deltaTime *3f));
 
 		//game over
-		if(damage <=0) {
+		if(damage <=0 && !isGameOver) {
 			isGameOver = true;
-		}
-
-		// Runs every frame after death and returns early, so spawning and firing stop.
-		if (isGameOver) {
 			if (Heyzap.HZVideoAd.IsAvailable()) {
 				Heyzap.HZVideoAd.Show();
 			} else {
 				Heyzap.HZInterstitialAd.Show();
 			}
+		}
+
+		// Runs every frame after death and returns early, so spawning and firing stop.
+		if (isGameOver) {
 			gameOverScreen.SetActive(true);
 			gameOverScore.text = "S C O R E:" + score;
 			// Shows the saved best before this score may overwrite it.

@@ -232,7 +232,7 @@ public class GameTests {
 		Assert.Equal (20, PlayerPrefs.GetInt ("Highscore", 0));
 		Assert.Equal ("[  H U L L   D A M A G E  ]", game.damageLabel.text);
 		Assert.Equal (explosions + 2, Count ("hitExplosion"));
-		Assert.EndsWith ("Heyzap interstitial shown\nHeyzap interstitial shown\n", output.ToString ());
+		Assert.EndsWith ("Heyzap video ad shown\nHeyzap interstitial shown\n", output.ToString ());
 		Assert.Equal (enemies, GameObject.FindGameObjectsWithTag ("Enemy").Length);
 		Assert.Contains (Shoot (Copy (game.enemy1), 0), Engine.Scene);
 	}
@@ -246,7 +246,7 @@ public class GameTests {
 		Assert.Equal (15, PlayerPrefs.GetInt ("Highscore", 0));
 		output.GetStringBuilder ().Clear ();
 		Tap ("R E S T A R T   G A M E");
-		Assert.Equal ("Heyzap interstitial shown\nHeyzap interstitial shown\nHeyzap started for YOUR_HEYZAP_PUBLISHER_ID\nHeyzap video ad shown\n", output.ToString ());
+		Assert.Equal ("Heyzap interstitial shown\nHeyzap started for YOUR_HEYZAP_PUBLISHER_ID\nHeyzap video ad shown\n", output.ToString ());
 		var again = Game ();
 		Assert.Equal ("W A V E : 1 / S C O R E: 0 / E N E M I E S  L E F T: 5 / [ |||||||| ] / [ 100% ]", Hud (again));
 		again.ApplyDamage (100);
