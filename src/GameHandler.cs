@@ -41,7 +41,7 @@ public class GameHandler : MonoBehaviour {
 	/// <summary>
 	/// Enemies still to spawn in the current wave, not counting those already alive.
 	/// </summary>
-	private int enememiesInWave = 5;
+	private int enemiesInWave = 5;
 	private int shotsLeft = 1;
 	private int enemiesLeft;
 	private int score=0;
@@ -81,7 +81,7 @@ public class GameHandler : MonoBehaviour {
 		}
 		// Replaces ammo rather than adding to it; integer division. At start: 5 + 1/5 + 3 = 8
 		// shots.
-		shotsLeft = enememiesInWave + GetWave () / 5 + 3;
+		shotsLeft = enemiesInWave + GetWave () / 5 + 3;
 	}
 
 	public bool IsShotsDepleted() {
@@ -175,10 +175,10 @@ public class GameHandler : MonoBehaviour {
 		//wave completed
 		showCompleteTimer -= Time.deltaTime;
 
-		if (spawnTime <=0  && enememiesInWave > 0 ) {
+		if (spawnTime <=0  && enemiesInWave > 0 ) {
 			// At wave 5 the delay is up to 1 second; by wave 10 the upper bound reaches 0.
 			spawnTime = Random.Range(0.0f,2f-GetWave()/5f); //min value is 0
-			enememiesInWave--;
+			enemiesInWave--;
 			GameObject currEnemy = enemy1;
 			if(wave >=3 && Random.Range(0.0f,1.0f) >= 0.5f) {
 				currEnemy = enemy2;
@@ -198,7 +198,7 @@ public class GameHandler : MonoBehaviour {
 		//enemies
 		enemiesLeft = GameObject.FindGameObjectsWithTag ("Enemy").Length ;
 		//transition into new wave & camera idle view
-		if (enememiesInWave <= 0 && enemiesLeft <= 0) {
+		if (enemiesInWave <= 0 && enemiesLeft <= 0) {
 			currentCamPos = camPosIdle;
 			currentCamRot = camRotIdle;
 			showCompleteTimer = 5f;
@@ -208,7 +208,7 @@ public class GameHandler : MonoBehaviour {
 			spawnTime = 5f;
 			// Set before wave++, so finishing wave 5 queues 9 enemies and gives 9 + 6/5 + 3 = 13
 			// shots.
-			enememiesInWave = 4 + GetWave();
+			enemiesInWave = 4 + GetWave();
 			wave++;
 			Reload ();
 		}
@@ -220,7 +220,7 @@ public class GameHandler : MonoBehaviour {
 		}
 
 		waveLabel.text = "W A V E : " + GetWave();
-		enemiesLeftLabel.text = "E N E M I E S  L E F T: " + (enemiesLeft + enememiesInWave);
+		enemiesLeftLabel.text = "E N E M I E S  L E F T: " + (enemiesLeft + enemiesInWave);
 		scoreLabel.text = "S C O R E: " + score;
 		damageLabel.text = "[ "+ damage + "% ]";
 
