@@ -52,7 +52,7 @@ public class GameHandler : MonoBehaviour {
 
 	private bool shotsDepleted = false;
 	private float showCompleteTimer;
-	private float spawnExplosionGameOverTImer = 1.0f;
+	private float spawnExplosionGameOverTimer = 1.0f;
 
 	//waves
 	private float spawnTime = 1.0f;
@@ -140,12 +140,12 @@ public class GameHandler : MonoBehaviour {
 			}
 
 			damageLabel.text = "[  H U L L   D A M A G E  ]";
-			spawnExplosionGameOverTImer-= Time.deltaTime;
+			spawnExplosionGameOverTimer-= Time.deltaTime;
 
-			if(spawnExplosionGameOverTImer <=0f)
+			if(spawnExplosionGameOverTimer <=0f)
 			{
 				Instantiate(hitExplosion, new Vector3(Random.Range(-2f,2f),Random.Range(-2f,2f),Random.Range(-10f,10f)),Quaternion.identity);
-				spawnExplosionGameOverTImer = 1f;
+				spawnExplosionGameOverTimer = 1f;
 			}
 			return;
 		}
